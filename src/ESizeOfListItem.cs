@@ -1,0 +1,10 @@
+namespace BelsaTra.GarmeRix
+{
+    /// <summary>
+    /// Height of a WPFListBox item, in lines of text.
+    /// </summary>
+    public enum ESizeOfListItem
+    {
+        TwoLine
+    }
+}
