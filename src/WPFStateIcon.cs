@@ -73,8 +73,7 @@ namespace BelsaTra.GarmeRix
 
             /// <summary>
             /// The percentage is clamped to 0..100 and scaled by the icon count with integer
-            /// division: 50% of 8 icons gives index 4. Exactly 100% gives IconCount, one past the
-            /// last zero-based index.
+            /// division: 50% of 8 icons gives index 4, and 100% gives the last icon.
             /// </summary>
             private void SetIconBasedOnPercentageState(int percentage, ImageList imgList)
             {
@@ -83,7 +82,7 @@ namespace BelsaTra.GarmeRix
                 if (percentage < 0) { percentage = 0; }
                 else if (percentage > 100) { percentage = 100; }
 
-                Source = imgList.GetIcon(percentage * imgList.IconCount() / 100);
+                Source = imgList.GetIcon(System.Math.Min(percentage * imgList.IconCount() / 100, imgList.IconCount() - 1));
             }
 
             private static void OnStateAsPercentagePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
