@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Runtime.CompilerServices;
 
 namespace BelsaTra.GarmeRix
 {
@@ -50,13 +51,14 @@ namespace BelsaTra.GarmeRix
             ListBoxSelectedItemsBehavior behavior = target.GetValue(SelectedItemsBehaviorProperty) as
                  ListBoxSelectedItemsBehavior;
 
-            // Only the first list assigned is ever synced; later assignments leave the existing
-            // behavior and its list in place.
-            if (behavior == null)
+            // A later assignment, such as a binding after a DataContext change, replaces the
+            // behavior, so only the list assigned last is synced; a null list syncs none.
+            if (behavior != null)
             {
-                behavior = new ListBoxSelectedItemsBehavior(target, list);
-                target.SetValue(SelectedItemsBehaviorProperty, behavior);
+                behavior.Detach();
             }
+            behavior = list == null ? null : new ListBoxSelectedItemsBehavior(target, list);
+            target.SetValue(SelectedItemsBehaviorProperty, behavior);
         }
 
         /// <summary>
@@ -80,6 +82,28 @@ namespace BelsaTra.GarmeRix
                 if (notifyCollection != null)
                 {
                     notifyCollection.CollectionChanged += OnCollectionChanged;
+                }
+
+                // A list that replaces another arrives after Loaded, so it is applied here.
+                if (_listBox.IsLoaded)
+                {
+                    UpdateListBoxSelection();
+                }
+            }
+
+            /// <summary>
+            /// Unhooks every event the constructor hooked, so the old list is no longer synced.
+            /// </summary>
+            public void Detach()
+            {
+                _listBox.Loaded -= OnLoaded;
+                _listBox.DataContextChanged -= OnDataContextChanged;
+                _listBox.SelectionChanged -= OnSelectionChanged;
+
+                INotifyCollectionChanged notifyCollection = _boundList as INotifyCollectionChanged;
+                if (notifyCollection != null)
+                {
+                    notifyCollection.CollectionChanged -= OnCollectionChanged;
                 }
             }
 
@@ -160,10 +184,10 @@ namespace BelsaTra.GarmeRix
         }
 
         /// <summary>
-        /// ListBoxes whose scroll handler is already attached, so it is added only once; entries
-        /// are never removed.
+        /// ListBoxes whose scroll handler is already attached, so it is added only once; held
+        /// weakly, so a ListBox of a closed view can still be collected.
         /// </summary>
-        private static List<ListBox> _listBoxes = new List<ListBox>();
+        private static ConditionalWeakTable<ListBox, object> _listBoxes = new ConditionalWeakTable<ListBox, object>();
         public static readonly DependencyProperty FirstVisibleItemProperty = DependencyProperty.RegisterAttached(
            "FirstVisibleItem", typeof(object), typeof(ListBoxHelper),
                new FrameworkPropertyMetadata() { PropertyChangedCallback = OnFirstVisibleItemChanged, BindsTwoWayByDefault = true });
@@ -193,9 +217,10 @@ namespace BelsaTra.GarmeRix
 
         public static void attachFirstVisibleItemBehaviour(ListBox listBox)
         {
-            if (!_listBoxes.Contains(listBox))
+            object attached;
+            if (!_listBoxes.TryGetValue(listBox, out attached))
             {
-                _listBoxes.Add(listBox);
+                _listBoxes.Add(listBox, null);
                 // ScrollChanged bubbles up from the inner ScrollViewer, so it is caught on the
                 // ListBox itself.
                 listBox.AddHandler(ScrollViewer.ScrollChangedEvent, new ScrollChangedEventHandler(ScrollChanged));

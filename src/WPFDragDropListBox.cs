@@ -272,6 +272,11 @@ namespace BelsaTra.GarmeRix
             if (dropType != DragDropPlaylistType.GeneralDrop)
             {
                 ListBox dragdropTarget = sender as ListBox;
+                // A drag that entered as a general drop has no insertion line yet.
+                if (adorner == null)
+                {
+                    addAdorner(dragdropTarget, e);
+                }
                 computeDropIndex(dragdropTarget, e);
             }
             e.Effects = dropType == DragDropPlaylistType.NoDrop ? DragDropEffects.None : DragDropEffects.Copy;

@@ -31,6 +31,7 @@ namespace BelsaTra.GarmeRix
         }
         protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
         {
+            base.OnItemsChanged(e);
         }
         private void OnLoaded(object sender, RoutedEventArgs e)
         {

@@ -52,7 +52,7 @@ namespace BelsaTra.GarmeRix
                 e.Effects = DragDropEffects.None;
             }
 
-            base.OnDragEnter(e);
+            base.OnDragOver(e);
         }
 
         protected override void OnPreviewTextInput(TextCompositionEventArgs e)
@@ -84,12 +84,13 @@ namespace BelsaTra.GarmeRix
             if (int.TryParse(text, out val) && val >= 0)
             {
                 // Zero is accepted only when the current text is a positive number that is not
-                // fully selected, so "1" can become "10" but the text cannot start with or be
-                // replaced by "0".
+                // fully selected and the zero goes after its first digit, so "1" can become "10"
+                // but the text cannot start with or be replaced by "0".
                 if (val == 0)
                 {
                     int val1 = -1;
-                    if (int.TryParse(this.Text, out val1) && !this.SelectedText.Equals(this.Text) && val1 > 0)
+                    if (int.TryParse(this.Text, out val1) && !this.SelectedText.Equals(this.Text) && val1 > 0
+                        && this.SelectionStart > 0)
                     {
                         return true;
                     }

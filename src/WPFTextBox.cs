@@ -30,7 +30,12 @@ namespace BelsaTra.GarmeRix
 			string fileName = "StartKbd.exe";
 			try
 			{
-				Process.Start(fileName);
+				// Disposed at once, so the handle of the started process is not held.
+				Process started = Process.Start(fileName);
+				if (started != null)
+				{
+					started.Dispose();
+				}
 			}
 			catch (System.Exception)
 			{
@@ -49,14 +54,27 @@ namespace BelsaTra.GarmeRix
 			
 			foreach (Process process in processes)
 			{
-				process.Kill();
+				// A keyboard that has exited, or runs elevated, cannot be killed; it is left alone.
+				try
+				{
+					process.Kill();
+				}
+				catch (System.Exception)
+				{
+				}
 			}
 			
 			processes = Process.GetProcessesByName("osk");
 			
 			foreach (Process process in processes)
 			{
-				process.Kill();
+				try
+				{
+					process.Kill();
+				}
+				catch (System.Exception)
+				{
+				}
 			}
 		}
 	}
