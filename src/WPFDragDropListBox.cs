@@ -311,7 +311,6 @@ namespace BelsaTra.GarmeRix
             }
             else
             {
-                e.Data.ToString();
                 MemoryStream ms = GenUtils.GetDragSearchLinks(e.Data);
                 if (ms != null)
                 {
