@@ -132,9 +132,7 @@ namespace BelsaTra.GarmeRix
 		/// </summary>
 		private static void OnAnyChange(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
-			WPF4StateButton _this = (WPF4StateButton)d;
-
-			_this.UpdateButton();
+			((WPF4StateButton)d).UpdateButton();
 		}
 
 		/// <summary>
