@@ -21,7 +21,7 @@ namespace BelsaTra.GarmeRix
                 if (PART_Scroller != null)
                 {
                     PART_Scroller.CanContentScroll = false;
-                    PART_Scroller.ContextMenuOpening += delegate (object obje, ContextMenuEventArgs e)
+                    PART_Scroller.ContextMenuOpening += delegate (object sender, ContextMenuEventArgs e)
                     {
                         e.Handled = true;
                     };

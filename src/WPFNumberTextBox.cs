@@ -88,8 +88,8 @@ namespace BelsaTra.GarmeRix
                 // but the text cannot start with or be replaced by "0".
                 if (val == 0)
                 {
-                    int val1 = -1;
-                    if (int.TryParse(this.Text, out val1) && !this.SelectedText.Equals(this.Text) && val1 > 0
+                    int currentValue = -1;
+                    if (int.TryParse(this.Text, out currentValue) && !this.SelectedText.Equals(this.Text) && currentValue > 0
                         && this.SelectionStart > 0)
                     {
                         return true;

@@ -55,14 +55,14 @@ namespace BelsaTra.GarmeRix
         /// </summary>
         private static void OnSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            WPFRadioButton __this = d as WPFRadioButton;
+            WPFRadioButton radioButton = d as WPFRadioButton;
             if (e.NewValue != null)
             {
-                __this.ImageZoneVisibility = Visibility.Visible;
+                radioButton.ImageZoneVisibility = Visibility.Visible;
             }
             else
             {
-                __this.ImageZoneVisibility = Visibility.Collapsed;
+                radioButton.ImageZoneVisibility = Visibility.Collapsed;
             }
         }
 
@@ -90,10 +90,10 @@ namespace BelsaTra.GarmeRix
         protected override void OnChecked(RoutedEventArgs e)
         {
             UsageStatistics.AppendReport("GenericClicks", Name);
-            BaseClickMethod(e);
+            BaseCheckedMethod(e);
         }
 
-        private void BaseClickMethod(RoutedEventArgs e)
+        private void BaseCheckedMethod(RoutedEventArgs e)
         {
             base.OnChecked(e);
         }
